@@ -105,6 +105,36 @@ namespace RalroRix
 
     #endregion CUpdateOption
 
+    #region CConfig
+
+    class CConfig {
+
+        private string runkey = "Software\\Microsoft\\Windows\\CurrentVersion\\Run";
+
+        public void SetRunStartup() {
+
+            using ( RegistryKey key = Registry.CurrentUser.CreateSubKey ( this.runkey ) ) {
+
+                key.SetValue ( "RalroRix" , Application.ExecutablePath );
+
+            }
+
+        }
+
+        public void RemoveRunStartup() {
+
+            using ( RegistryKey key = Registry.CurrentUser.CreateSubKey ( this.runkey ) ) {
+
+                key.DeleteValue ( "RalroRix" , false );
+
+            }
+
+        }
+
+    }
+
+    #endregion CConfig
+
  
     #region CUpdateChecker
 
@@ -348,6 +378,8 @@ namespace RalroRix
           }
           catch {
 
+                this.doc = null;
+
           }         
 
         }
@@ -508,16 +540,16 @@ namespace RalroRix
 
     class CUpdateDatabase {
 
-        private System.Timers.Timer timer;
+        private System.Windows.Forms.Timer timer;
         private CUpdateStatistics statistics;
         private NotifyIcon notifyIcon;
 
         public CUpdateDatabase ( NotifyIcon notifyIcon, CUpdateStatistics statistics  ) {
 
-            this.timer = new System.Timers.Timer();
+            this.timer = new System.Windows.Forms.Timer();
             this.timer.Interval = 23000;
             this.timer.Start();
-            this.timer.Elapsed += new System.Timers.ElapsedEventHandler ( this.StartUpdate );
+            this.timer.Tick += new System.EventHandler ( this.StartUpdate );
             this.notifyIcon = notifyIcon;
             this.statistics = statistics;
 
@@ -529,7 +561,7 @@ namespace RalroRix
             
              info = string.Format ( info, this.statistics.version, this.statistics.lastupdate, this.statistics.softwares.added, this.statistics.developers.added );
              
-             notifyIcon.ShowBalloonTip ( 20, "RalroRix.com", info , System.Windows.Forms.ToolTipIcon.Info );
+             notifyIcon.ShowBalloonTip ( 20000, "RalroRix.com", info , System.Windows.Forms.ToolTipIcon.Info );
                          
             this.timer.Stop();
             
