@@ -159,7 +159,7 @@ namespace RalroRix
                 CSoftwareRow row = ( CSoftwareRow ) SoftwareUpdates [ i ];
                 if ( row.name.CompareTo ( name ) == 0 ) {
 
-                    if ( row.version.CompareTo ( version ) < 0 ) {
+                    if ( row.CompareVersionTo ( version ) < 0 ) {
                         
                         row.version = version;
                         SoftwareUpdates[ i ] = row;
@@ -255,6 +255,7 @@ namespace RalroRix
                 this.request = ( HttpWebRequest ) WebRequest.Create ( this.updatewebpage );
 
                 HttpWebResponse response = ( HttpWebResponse ) this.request.GetResponse ();
+                response.Close ();
 
             }
             catch  {
@@ -329,8 +330,8 @@ namespace RalroRix
             
             try {
 
-                System.Version v1 = new System.Version ( Regex.Replace ( this.version, "[^0-9.]" , "" ) );
-                System.Version v2 = new System.Version (  Regex.Replace ( version , "[^0-9.]" , "" ));
+                System.Version v1 = new System.Version ( string.Join ( ".", ( Regex.Replace ( this.version, "[^0-9.]" , "" ) + ".0.0.0" ).Split ( '.' ), 0, 4 ) );
+                System.Version v2 = new System.Version ( string.Join ( ".", ( Regex.Replace ( version , "[^0-9.]" , "" ) + ".0.0.0" ).Split ( '.' ), 0, 4 ) );
                                
                 return v1.CompareTo ( v2 );                
 
@@ -351,7 +352,7 @@ namespace RalroRix
        
     class CRalroRix
     {
-        public static string db = "http://updates.example/export/db/db.xml";
+        public static string db = "https://updates.example/export/db/db.xml";
 
         private ArrayList RalrorixDB;
         private ArrayList RalrorixDBPromo;
@@ -381,6 +382,11 @@ namespace RalroRix
                 this.doc = null;
 
           }         
+          finally {
+
+                if ( this.reader != null ) this.reader.Close();
+
+          }
 
         }
 

@@ -47,8 +47,8 @@ namespace RalroRix
                 this.Width = advert.width;
                 this.Height = advert.height; 
                 int width, height;
-                width = Screen.PrimaryScreen.WorkingArea.Width;
-                height = Screen.PrimaryScreen.WorkingArea.Height;
+                width = Screen.PrimaryScreen.WorkingArea.Right;
+                height = Screen.PrimaryScreen.WorkingArea.Bottom;
                 // Places the form flush with the bottom-right corner of the working area, so it
                 // stays clear of the taskbar.
                 this.Left = width - this.Width;
@@ -65,8 +65,8 @@ namespace RalroRix
         private void NotificationForm_Load(object sender, EventArgs e)
         {
             int width, height;
-            width = Screen.PrimaryScreen.WorkingArea.Width;
-            height = Screen.PrimaryScreen.WorkingArea.Height;
+            width = Screen.PrimaryScreen.WorkingArea.Right;
+            height = Screen.PrimaryScreen.WorkingArea.Bottom;
             this.Left = width - this.Width;
             this.Top = height - this.Height;
         }

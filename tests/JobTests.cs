@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -26,6 +27,7 @@ namespace RalroRix.Tests
     {
         static readonly string Stubs = FindStubs();
         static readonly string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
+        static readonly string SiteDb = CRalroRix.db;
 
         static string FindStubs()
         {
@@ -77,7 +79,7 @@ namespace RalroRix.Tests
         }
 
         [Fact]
-        public async Task Start_ShapesWindowFromBackground_PutsIconInTray_RequestsMonitorPage()
+        public async Task Start_ShapesWindowFromBackground_PutsIconInTray_RequestsMonitorPage_FetchesDatabaseOverTls()
         {
             SaveOptions();
             HttpListener listener = new HttpListener();
@@ -104,6 +106,27 @@ namespace RalroRix.Tests
             {
                 WebRequest.DefaultWebProxy = null;
                 listener.Close();
+            }
+
+            // The site's database comes through the proxy as a CONNECT, so not in the clear.
+            TcpListener proxy = new TcpListener(IPAddress.Loopback, 8798);
+            proxy.Start();
+            Task<string> request = Task.Run(() =>
+            {
+                using (TcpClient client = proxy.AcceptTcpClient())
+                    return new StreamReader(client.GetStream()).ReadLine();
+            });
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 8798);
+            try
+            {
+                CRalroRix.db = SiteDb;
+                new CRalroRix();
+                Assert.Equal("CONNECT updates.example:443 HTTP/1.1", await request);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = null;
+                proxy.Stop();
             }
         }
 
