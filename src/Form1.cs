@@ -12,8 +12,6 @@ using System.Data;
 using System.Threading;
 using System.Text.RegularExpressions;
 
-using System.Timers;
-
 
 namespace RalroRix
 {
@@ -459,7 +457,7 @@ namespace RalroRix
                 for ( int i = 0 ; i < softwares.Count ; i++ ) {
 
                     this.name       =       softwares [ i ].SelectSingleNode ( "name/text()" );
-                    this.version    =       softwares [ i ].SelectSingleNode ( "version/text()" ); ;
+                    this.version    =       softwares [ i ].SelectSingleNode ( "version/text()" );
                     this.link       =       softwares [ i ].SelectSingleNode ( "link/text()" );
                     this.link_download       =       softwares [ i ].SelectSingleNode ( "link_download/text()" );
                     this.type      =       softwares [ i ].SelectSingleNode ( "type/text()" );
