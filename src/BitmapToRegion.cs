@@ -10,13 +10,13 @@ namespace RalroRix
         /// Tests one pixel at a time and adds a 1x1 rectangle for each opaque pixel, so the cost
         /// grows with the pixel count. Alpha is ignored.
         /// </summary>
-        public static Region getRegion(Bitmap inputBmp, Color transperancyKey, int tolerance)
+        public static Region getRegion(Bitmap inputBmp, Color transparencyKey, int tolerance)
         {
             GraphicsPath grPath = new GraphicsPath();
 
             for (int x = 0; x < inputBmp.Width; x++)
                 for (int y = 0; y < inputBmp.Height; y++)
-                    if (!colorsMatch(inputBmp.GetPixel(x, y), transperancyKey, tolerance))
+                    if (!colorsMatch(inputBmp.GetPixel(x, y), transparencyKey, tolerance))
                         grPath.AddRectangle(new Rectangle(x, y, 1, 1));
 
             Region returnRegion = new Region(grPath);
