@@ -47,7 +47,7 @@ namespace RalroRix
             // 
             this.timer.Enabled = true;
             this.timer.Interval = 10000;
-            this.timer.Tick += new System.EventHandler(this.stop);
+            this.timer.Tick += new System.EventHandler(this.timer_Tick);
             // 
             // NotificationForm
             // 

@@ -22,7 +22,7 @@ namespace RalroRix
         /// Runs on each timer tick, so shown and hidden phases alternate every tick, one promotion
         /// per pair of ticks.
         /// </summary>
-        private void stop(object sender, EventArgs e)
+        private void timer_Tick(object sender, EventArgs e)
         {
             if (IsDisplayed == true)
             {
